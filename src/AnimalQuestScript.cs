@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Скрипт квестового животного.
+/// </summary>
+public class AnimalQuestScript : MonoBehaviour
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds one number, Num.
+/// </summary>
+public class StateScript : MonoBehaviour
+{
+    public int Num;
+}
