@@ -1,23 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Тип алтаря.
-/// </summary>
-public enum AltarType
-{
-    Earth,
-    Fire,
-    Air,
-    Leaf,
-    Heart,
-    Stone,
-    Plant,
-    Throne,
-    Root,
-    Mushroom
-}
-
-/// <summary>
 /// Скрипт алтаря с одной из "Жизненных" рун.
 /// </summary>
 public class AltarScript : MonoBehaviour

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public enum AltarType
 {
-	Life,
+	Life, Growth = Life,
 	Fire,
 	Water,
 	Wind

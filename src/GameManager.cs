@@ -2,25 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Возможные состояния игры.
-/// </summary>
-public enum States
-{
-    /// <summary>
-    /// Value order matters if states are stored as numbers.
-    /// </summary>
-    Game,
-    Journal,
-    Menu,
-    Settings,
-    Transparent,
-    Win,
-    None,
-    Shop,
-    Language
-}
-
-/// <summary>
 /// Управляет игровыми данными.
 /// </summary>
 public class GameManager
