@@ -38,6 +38,8 @@ public class Game
         Player.AddScene(0, () => Scenes.Scene0(prefabs));
         Player.AddScene(1, Scenes.Scene1);
         SceneManager.LoadSceneAsync(0);
+        // The scene loads at the end of the first frame; its Start messages run in the second.
+        Player.Frame();
         Player.Frame();
     }
 

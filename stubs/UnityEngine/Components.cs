@@ -135,7 +135,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return "Animator " + state + (enabled ? "" : " disabled") + (playback ? " playback" : "")
+            return state + (enabled ? "" : " disabled") + (playback ? " playback" : "")
                 + string.Concat(bools.Where(b => b.Value).Select(b => " " + b.Key)) + string.Concat(triggers.Select(t => " " + t + "!"));
         }
     }

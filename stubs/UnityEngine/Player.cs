@@ -273,13 +273,12 @@ namespace UnityEngine
             building = index;
             builders[index]();
             building = -1;
-            foreach (GameObject root in objects.Where(g => g.scene == index && g.transform.parent == null && !g.live).ToList())
+            // All of the scene is in the hierarchy before the first Awake, so that FindObjectsOfType sees it.
+            List<GameObject> roots = objects.Where(g => g.scene == index && g.transform.parent == null && !g.live).ToList();
+            roots.ForEach(g => g.live = true);
+            foreach (GameObject root in roots.Where(g => g.activeInHierarchy))
             {
-                root.live = true;
-                if (root.activeSelf)
-                {
-                    Activate(root);
-                }
+                Activate(root);
             }
             loaded.Add(index);
         }
