@@ -130,7 +130,7 @@ public class Game
     /// <summary>The screen: state, time scale, the druid's place, and each active panel with its texts.</summary>
     static string Show()
     {
-        var s = new StringBuilder("state " + GameManager.GameState + ", time scale " + Time.timeScale);
+        var s = new StringBuilder("state " + GameManager.GameState + ", time scale " + Time.timeScale + ", quality " + QualitySettings.GetQualityLevel());
         s.AppendLine(GameManager.Controller != null ? ", druid " + GameManager.Controller.transform.position : "");
         foreach (Transform panel in Tree(GameManager.CanvasGame.transform).Where(t => t.parent == GameManager.CanvasGame.transform && t.gameObject.activeSelf))
         {

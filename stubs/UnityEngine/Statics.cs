@@ -38,7 +38,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeScale { get; set; } = 1;
-        public static float time { get; internal set; }
+        internal static float time;
     }
 
     public static class Screen
@@ -104,7 +104,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Values()[key] = value; }
         public static void SetString(string key, string value) { Values()[key] = value; }
         public static bool HasKey(string key) { return Values().ContainsKey(key); }
-        public static void DeleteAll() { Values().Clear(); }
 
         public static void Save()
         {
