@@ -60,6 +60,9 @@ public class Game
             case "hold":
                 Input.Hold(w[1], float.Parse(w[2], CultureInfo.InvariantCulture));
                 break;
+            case "slide" or "goto" when Find(w[1]) == null:
+                said = "no such object\n";
+                break;
             case "slide":
                 Find(w[1]).GetComponent<Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture);
                 break;
