@@ -10,8 +10,11 @@ using Xunit;
 
 public class SaveFileTests
 {
+    /// <summary>A save read from empty preferences, then changed in every kind of field.</summary>
     static NodesV1 Sample()
     {
+        PlayerPrefs.path = Path.GetTempFileName();
+        PlayerPrefs.Reload();
         var save = new SaveLoad_Data().LoadMobile();
         save.DruidPosX = 12.5f;
         save.DruidPosZ = -3;
@@ -57,8 +60,6 @@ public class SaveFileTests
     [Fact]
     public void MobileSaveGivesBackEveryField()
     {
-        PlayerPrefs.path = Path.GetTempFileName();
-        PlayerPrefs.Reload();
         NodesV1 saved = Sample();
         new SaveLoad_Data().SaveMobile(saved);
         PlayerPrefs.Reload();
