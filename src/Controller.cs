@@ -870,10 +870,9 @@ public class Controller : MonoBehaviour {
 									posX = go.transform.position.x + 7.2f;
 								}
 								modY = 1;
-								// The squirrel jump ends 30 units past the start position in the
-								// chosen direction. The start position is first reset to posX next
-								// to the abyss in SquirrelActive.
-								DruidAnimalPos = transform.position.x + 30 * modX;
+								// The squirrel jump ends 30 units past posX, the jump start next to
+								// the abyss that SquirrelActive moves the player to.
+								DruidAnimalPos = posX + 30 * modX;
 
 								myAnimator.SetBool("Transform", true);
 								myAnimator.SetTrigger("Squirrel_jump");

@@ -61,9 +61,9 @@ public class RabbitScript : MonoBehaviour
 
         do
         {
-            // A fixed step per iteration, not scaled by time, so the distance depends on how many
-            // frames run.
-            transform.Translate(0.0f, 0.15f, 0.15f);
+            // 9 units a second: the step of 0.15 a frame at 60 frames a second, scaled by the
+            // frame time so the distance does not depend on the frame rate.
+            transform.Translate(0.0f, 9f * Time.deltaTime, 9f * Time.deltaTime);
             currTime += Time.deltaTime;
             // The wait is at least a frame, so currTime grows by the frame time.
             yield return new WaitForSeconds(0.01f);

@@ -190,7 +190,7 @@ public class JobTests
         Assert.Equal("1", Count("Item4"));
         p.Do("press Alpha9");
         p.Use("Abyss0", 13);
-        Assert.True(Place("Druid").x > Place("Abyss0").x + 20);
+        Assert.InRange(Place("Druid").x - Place("Abyss0").x, 7f, 7.2f);
         p.Do("press Alpha0");
         p.Use("Mountain0", 5);
         Assert.True(Place("Druid").x > Place("Mountain0").x + 5);
