@@ -12,7 +12,7 @@ public class Controller : MonoBehaviour {
 
 	public Camera cam;
 
-	private bool facingRignt = true;
+	private bool facingLeft = true;
 	public AudioClip[] DruidSounds;
 	public AudioClip[] AllSounds;
 
@@ -20,7 +20,7 @@ public class Controller : MonoBehaviour {
 	private Animator myAnimator;
 
 	private bool transformation;
-	private bool walkable;
+	private bool controlsLocked;
 	private bool speak;
 
 	private bool pressSkill;
@@ -254,7 +254,7 @@ public class Controller : MonoBehaviour {
 						myAudioSource.clip = DruidSounds[0];
 						myAudioSource.Play();
 						myAnimator.SetTrigger("Pick");
-						StartCoroutine(Walkable());
+						StartCoroutine(LockControls());
 						GameManager.QuestItemBerry++;
 						GameManager.CanvasGame.GetInterface().SetItem(2, GameManager.QuestItemBerry, true);
 						go.GetComponent<CapsuleCollider>().enabled = false;
@@ -276,7 +276,7 @@ public class Controller : MonoBehaviour {
 						myAudioSource.clip = DruidSounds[0];
 						myAudioSource.Play();
 						myAnimator.SetTrigger("Pick");
-						StartCoroutine(Walkable());
+						StartCoroutine(LockControls());
 						GameManager.QuestItemApple++;
 						GameManager.CanvasGame.GetInterface().SetItem(1, GameManager.QuestItemApple, true);
 						go.GetComponent<SearchObjectScript>().Searched = true;
@@ -293,7 +293,7 @@ public class Controller : MonoBehaviour {
 						myAudioSource.clip = DruidSounds[0];
 						myAudioSource.Play();
 						myAnimator.SetTrigger("Pick");
-						StartCoroutine(Walkable());
+						StartCoroutine(LockControls());
 						GameManager.QuestItemMushroom++;
 						GameManager.CanvasGame.GetInterface().SetItem(3, GameManager.QuestItemMushroom, true);
 						go.GetComponent<SearchObjectScript>().Searched = true;
@@ -308,7 +308,7 @@ public class Controller : MonoBehaviour {
 						myAudioSource.clip = DruidSounds[0];
 						myAudioSource.Play();
 						myAnimator.SetTrigger("Pick");
-						StartCoroutine(Walkable());
+						StartCoroutine(LockControls());
 						GameManager.QuestItemWood++;
 						GameManager.CanvasGame.GetInterface().SetItem(7, GameManager.QuestItemWood, true);
 						go.GetComponent<SearchObjectScript>().Searched = true;
@@ -323,7 +323,7 @@ public class Controller : MonoBehaviour {
 						myAudioSource.clip = DruidSounds[0];
 						myAudioSource.Play();
 						myAnimator.SetTrigger("Pick");
-						StartCoroutine(Walkable());
+						StartCoroutine(LockControls());
 						GameManager.MagicMushroomCount++;
 						go.GetComponent<SearchObjectScript>().Searched = true;
 						go.SetActive(false);
@@ -338,7 +338,7 @@ public class Controller : MonoBehaviour {
 						myAudioSource.clip = DruidSounds[0];
 						myAudioSource.Play();
 						myAnimator.SetTrigger("Pick");
-						StartCoroutine(Walkable());
+						StartCoroutine(LockControls());
 						worldObjType = "";
 						GameManager.CanvasGame.GetInterface().SetObjectName(null);
 						GameManager.CanvasGame.GetInterface().SetUseButtonMob(0);
@@ -353,7 +353,7 @@ public class Controller : MonoBehaviour {
 						myAudioSource.clip = DruidSounds[0];
 						myAudioSource.Play();
 						myAnimator.SetTrigger("Pick");
-						StartCoroutine(Walkable());
+						StartCoroutine(LockControls());
 						worldObjType = "";
 						GameManager.CanvasGame.GetInterface().SetObjectName(null);
 						GameManager.CanvasGame.GetInterface().SetUseButtonMob(0);
@@ -387,7 +387,7 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[0];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Pick");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							GameManager.QuestItemWood -= 3;
 							GameManager.CanvasGame.GetInterface().SetItem(7, GameManager.QuestItemWood, true);
 							go.transform.parent.Find("Fire").gameObject.SetActive(true);
@@ -399,14 +399,14 @@ public class Controller : MonoBehaviour {
 						}
 
 					//Use skills.
-					} else if ((GameManager.HasSkill) && (!walkable)) {
+					} else if ((GameManager.HasSkill) && (!controlsLocked)) {
 						switch (GameManager.ActiveSkill) {
 						//Growh.
 						case 1:
 							myAudioSource.clip = DruidSounds[1];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if (worldObjType == "DeadPlants") {
 								go.GetComponent<AudioSource>().Play();
 								go.GetComponent<Animator>().SetTrigger("Dead");
@@ -462,7 +462,7 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[1];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if (worldObjType == "Pit") {
 								if (!go.GetComponent<Animator>().GetBool("Water")) {
 									go.GetComponent<AudioSource>().Play();
@@ -581,7 +581,7 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[1];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if (worldObjType == "Torch") {
 								if (!go.GetComponent<Animator>().GetBool("Fire")) {
 									go.GetComponent<AudioSource>().loop = true;
@@ -677,7 +677,7 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[1];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if (worldObjType == "Pit") {
 								if (go.GetComponent<Animator>().GetBool("Water")) {
 									go.GetComponent<AudioSource>().clip = AllSounds[2];
@@ -715,18 +715,16 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[2];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast_transform");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if (worldObjType == "Rock") {
 								// Reflects the rock position through the player: rockPos = 2 *
 								// rock.x - player.x. For a rock at 10 and a player at 6 this gives
 								// 14, which is greater than 6, so the player faces the rock side.
 								rockPos = go.transform.position.x + go.transform.position.x - transform.position.x;
-								// A rock to the right while facingRignt is true causes a flip, so
-								// facingRignt appears to mean the sprite is mirrored from its
-								// default art.
-								if ((rockPos > transform.position.x) && (facingRignt)) {
+								// A rock to the right while facing left causes a flip.
+								if ((rockPos > transform.position.x) && (facingLeft)) {
 									Flip();
-								} else if ((rockPos < transform.position.x) && (!facingRignt)) {
+								} else if ((rockPos < transform.position.x) && (!facingLeft)) {
 									Flip();
 								}
 								myAnimator.SetBool("Transform", true);
@@ -743,9 +741,9 @@ public class Controller : MonoBehaviour {
 							} else if (worldObjType == "Pillar") {
 								rockPos = go.transform.position.x + go.transform.position.x - transform.position.x;
 								int dir = 1;
-								if ((rockPos > transform.position.x) && (facingRignt)) {
+								if ((rockPos > transform.position.x) && (facingLeft)) {
 									Flip();
-								} else if ((rockPos < transform.position.x) && (!facingRignt)) {
+								} else if ((rockPos < transform.position.x) && (!facingLeft)) {
 									Flip();
 								}
 								if (rockPos > transform.position.x) {
@@ -767,12 +765,12 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[2];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast_transform");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if ((worldObjType == "Trash") && (!go.GetComponentInChildren<Animator>().GetBool("Fire"))) {
 								DruidAnimalPos = go.transform.position.x + go.transform.position.x - transform.position.x;
-								if ((DruidAnimalPos > transform.position.x) && (facingRignt)) {
+								if ((DruidAnimalPos > transform.position.x) && (facingLeft)) {
 									Flip();
-								} else if ((DruidAnimalPos < transform.position.x) && (!facingRignt)) {
+								} else if ((DruidAnimalPos < transform.position.x) && (!facingLeft)) {
 									Flip();
 								}
 								if (DruidAnimalPos > transform.position.x) {
@@ -794,12 +792,12 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[2];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast_transform");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if (worldObjType == "Rabbit") {
 								DruidAnimalPos = go.transform.position.x + go.transform.position.x - transform.position.x;
-								if ((DruidAnimalPos > transform.position.x) && (facingRignt)) {
+								if ((DruidAnimalPos > transform.position.x) && (facingLeft)) {
 									Flip();
-								} else if ((DruidAnimalPos < transform.position.x) && (!facingRignt)) {
+								} else if ((DruidAnimalPos < transform.position.x) && (!facingLeft)) {
 									Flip();
 								}
 								capsuleColliders = go.GetComponents<CapsuleCollider>();
@@ -821,7 +819,7 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[2];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast_transform");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if (worldObjType == "Hole") {
 								worldObjType = "";
 								GameManager.CanvasGame.GetInterface().SetUseButtonMob(0);
@@ -851,12 +849,12 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[2];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast_transform");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if ((worldObjType == "Abyss")) {
 								DruidAnimalPos = go.transform.position.x + go.transform.position.x - transform.position.x;
-								if ((DruidAnimalPos > transform.position.x) && (facingRignt)) {
+								if ((DruidAnimalPos > transform.position.x) && (facingLeft)) {
 									Flip();
-								} else if ((DruidAnimalPos < transform.position.x) && (!facingRignt)) {
+								} else if ((DruidAnimalPos < transform.position.x) && (!facingLeft)) {
 									Flip();
 								}
 								if (DruidAnimalPos > transform.position.x) {
@@ -885,12 +883,12 @@ public class Controller : MonoBehaviour {
 							myAudioSource.clip = DruidSounds[2];
 							myAudioSource.Play();
 							myAnimator.SetTrigger("Cast_transform");
-							StartCoroutine(Walkable());
+							StartCoroutine(LockControls());
 							if ((worldObjType == "Mountain")) {
 								DruidAnimalPos = go.transform.position.x + go.transform.position.x - transform.position.x;
-								if ((DruidAnimalPos > transform.position.x) && (facingRignt)) {
+								if ((DruidAnimalPos > transform.position.x) && (facingLeft)) {
 									Flip();
-								} else if ((DruidAnimalPos < transform.position.x) && (!facingRignt)) {
+								} else if ((DruidAnimalPos < transform.position.x) && (!facingLeft)) {
 									Flip();
 								}
 								if (DruidAnimalPos > transform.position.x) {
@@ -1066,7 +1064,7 @@ public class Controller : MonoBehaviour {
 			}
 
 		//Move Druid.
-		} else if ((GameManager.GameState == States.Game) && (!transformation) && (!walkable)) {
+		} else if ((GameManager.GameState == States.Game) && (!transformation) && (!controlsLocked)) {
 			float h = CnInputManager.GetAxis ("Horizontal");
 			float v = CnInputManager.GetAxis ("Vertical");
 			myAnimator.SetFloat("Speed_right", Mathf.Abs (h));
@@ -1091,22 +1089,22 @@ public class Controller : MonoBehaviour {
 			}
 
 			//Sprite flip.
-			if ((h > 0) && facingRignt) {
+			if ((h > 0) && facingLeft) {
 				Flip ();
-			} else if ((h < 0) && !facingRignt) {
+			} else if ((h < 0) && !facingLeft) {
 				Flip ();
 			}
 		}
 	}
 
 	public void FlipDown() {
-		if (!facingRignt) {
+		if (!facingLeft) {
 			Flip();
 		}
 	}
 
 	void Flip () {
-		facingRignt = !facingRignt;
+		facingLeft = !facingLeft;
 		Vector3 theScale = transform.localScale;
 		theScale.x *= -1;
 		transform.localScale = theScale;
@@ -1174,15 +1172,15 @@ public class Controller : MonoBehaviour {
 	/// <summary>
 	/// Locks walking and skills for 1.6 s. After 0.1 s the velocity is cleared, so the pick or cast
 	/// animation plays in place. Overlapping calls can end the lock early, since the first one to
-	/// finish sets walkable back to false.
+	/// finish sets controlsLocked back to false.
 	/// </summary>
-	IEnumerator Walkable() {
-		walkable = true;
+	IEnumerator LockControls() {
+		controlsLocked = true;
 		yield return new WaitForSeconds(0.1f);
 		GetComponent<Rigidbody> ().velocity = new Vector3 (0, 0, 0);
 
 		yield return new WaitForSeconds(1.5f);
-		walkable = false;
+		controlsLocked = false;
 	}
 
 	/// <summary>
@@ -1316,7 +1314,7 @@ public class Controller : MonoBehaviour {
 		}
 	}
 
-	IEnumerator DigActive(int IsHole) {
+	IEnumerator DigActive(int holeKind) {
 		// Waits for the dig-in clip before teleporting, so the player vanishes into the hole and
 		// does not jump visibly. If the animator never reaches a clip with this exact name, the
 		// coroutine waits forever and transformation stays true.
@@ -1328,12 +1326,12 @@ public class Controller : MonoBehaviour {
 		while (myAnimator.GetCurrentAnimatorClipInfo (0)[0].clip.name != "Mole Dig_out") {
 			yield return new WaitForEndOfFrame();
 		}
-		if (IsHole == 1) {
+		if (holeKind == 1) {
 			// A plain hole moves the player to the linked exit hole given by GoScript.go. Nut and
 			// worm holes leave the player where they are and give at most one item, guarded by
 			// Searched.
 			transform.position = new Vector3(go.GetComponent<GoScript>().go.transform.position.x, 0, go.GetComponent<GoScript>().go.transform.position.z + 1f);
-		} else if (IsHole == 2) {
+		} else if (holeKind == 2) {
 			if (!go.GetComponent<SearchObjectScript>().Searched) {
 				go.GetComponent<AudioSource>().clip = DruidSounds[0];
 				go.GetComponent<AudioSource>().Play();
@@ -1341,7 +1339,7 @@ public class Controller : MonoBehaviour {
 				GameManager.CanvasGame.GetInterface().SetItem(4, GameManager.QuestItemNuts, true);
 				go.GetComponent<SearchObjectScript>().Searched = true;
 			}
-		} else if (IsHole == 3) {
+		} else if (holeKind == 3) {
 			if (!go.GetComponent<SearchObjectScript>().Searched) {
 				go.GetComponent<AudioSource>().clip = DruidSounds[0];
 				go.GetComponent<AudioSource>().Play();
@@ -1366,8 +1364,8 @@ public class Controller : MonoBehaviour {
 		int QuestNum = Animal.GetComponent<AnimalScript>().QuestNum;
 		// Reads the state before the hand-in code changes it: state 0 plays the intro lines and
 		// state 2 plays the reward lines. Each of these moves the state one step further.
-		int k = SaveLoadScript.Nodes.Animals[QuestNum - 1];
-		if (k == 0) {
+		int questState = SaveLoadScript.Nodes.Animals[QuestNum - 1];
+		if (questState == 0) {
 			SaveLoadScript.Nodes.Animals[QuestNum - 1]++;
 			// Plays numbered lines until the first missing key, so a quest can have any number of
 			// lines.
@@ -1376,11 +1374,11 @@ public class Controller : MonoBehaviour {
 				yield return new WaitForSeconds(time);
 			}
 			Animal.GetComponent<Animator>().SetBool("Talk", false);
-		} else if (k == 1) {
+		} else if (questState == 1) {
 			SetDialogWindow(Animal, GameManager.LocalizeText["QUEST_" + QuestNum + "_1"][GameManager.Language], out time);
 			yield return new WaitForSeconds(time);
 			Animal.GetComponent<Animator>().SetBool("Talk", false);
-		} else if (k == 2) {
+		} else if (questState == 2) {
 			SaveLoadScript.Nodes.Animals[QuestNum - 1]++;
 			Animal.GetComponent<Animator>().SetBool("QuestFinish", true);
 			for (int i = 0; GameManager.LocalizeText.ContainsKey("QUEST_" + QuestNum + "_2_" + i); i++) {
@@ -1389,7 +1387,7 @@ public class Controller : MonoBehaviour {
 			}
 			Animal.GetComponent<Animator>().SetBool("Talk", false);
 			Animal.GetComponent<Animator>().SetBool("QuestFinish", false);
-		} else if (k == 3) {
+		} else if (questState == 3) {
 			SetDialogWindow(Animal, GameManager.LocalizeText["QUEST_" + QuestNum + "_3"][GameManager.Language], out time);
 			yield return new WaitForSeconds(time);
 			Animal.GetComponent<Animator>().SetBool("Talk", false);
@@ -1467,8 +1465,8 @@ public class Controller : MonoBehaviour {
 		if (GameManager.CanvasGame != null) {
 			GameManager.CanvasGame.GetInterface().SetObjectName(null);
 		}
-		// walkable is never reset here. The player stays locked until the scene is reloaded.
-		walkable = true;
+		// controlsLocked is never reset here. The player stays locked until the scene is reloaded.
+		controlsLocked = true;
 		GetComponent<Rigidbody> ().velocity = new Vector3 (0, 0, 0);
 		myAnimator.SetFloat("Speed_right", 0);
 		myAnimator.SetFloat("Speed_up", 0);
@@ -1496,15 +1494,15 @@ public class Controller : MonoBehaviour {
 		}
 
 		//Ending to explorer.
-		int i2 = 0;
+		int endingLine = 0;
 		float currTime = 0;
 		// The secret ending needs at least 21 magic mushrooms. Pickups and the fish quest each add
 		// one.
 		if (GameManager.MagicMushroomCount >= 21) {
-			while (i2 < 4) {
-				SetDialogWindow(Animal, GameManager.LocalizeText["GAMEENDING2_" + i2][GameManager.Language], out time);
+			while (endingLine < 4) {
+				SetDialogWindow(Animal, GameManager.LocalizeText["GAMEENDING2_" + endingLine][GameManager.Language], out time);
 				yield return new WaitForSeconds(time);
-				i2++;
+				endingLine++;
 			}
 			Animal.GetComponent<AudioSource>().Stop();
 			GameManager.GameState = States.SecretEnd;
@@ -1520,10 +1518,10 @@ public class Controller : MonoBehaviour {
 			yield return new WaitForSeconds(time);
 		//Ending to master.
 		} else {
-			while (i2 < 2) {
-				SetDialogWindow(Animal, GameManager.LocalizeText["GAMEENDING1_" + i2][GameManager.Language], out time);
+			while (endingLine < 2) {
+				SetDialogWindow(Animal, GameManager.LocalizeText["GAMEENDING1_" + endingLine][GameManager.Language], out time);
 				yield return new WaitForSeconds(time);
-				i2++;
+				endingLine++;
 			}
 		}
 
