@@ -34,13 +34,12 @@ public class CreditsScript : MonoBehaviour
 	IEnumerator ScrollText()
 	{
 		posY = 0;
-		Transform txt = _panel;
 		// Sizes scale against a 768 px screen height. At 1080 px, the limit is 1080 - 70.3 ≈
 		// 1009.7 and each step moves about 1.97 px.
 		float maxPosY = Screen.height - 50 * Screen.height / 768f;
 		while (posY < maxPosY)
 		{
-			txt.position = new Vector3(txt.position.x, posY, txt.position.z);
+			_panel.position = new Vector3(_panel.position.x, posY, _panel.position.z);
 			posY += 1.4f * Screen.height / 768f;
 			// Waits at least 0.01 s, which in practice is about one frame, so scroll speed follows
 			// the frame rate.

@@ -243,16 +243,16 @@ public class UIController : MonoBehaviour
     /// appears already finished instead of replaying its animation. A disabled animator is enabled
     /// for one frame so the pose gets applied, then put back into playback mode and disabled again.
     /// </summary>
-    IEnumerator SetAnim(Animator animator, string txt)
+    IEnumerator SetAnim(Animator animator, string stateName)
     {
-        bool en = animator.enabled;
+        bool wasEnabled = animator.enabled;
         animator.enabled = true;
         animator.StopPlayback ();
-        animator.Play (txt, 0, 1f);
+        animator.Play (stateName, 0, 1f);
         // Waiting to the end of the frame lets the animator evaluate the pose before it is turned
         // off again.
         yield return new WaitForEndOfFrame ();
-        if (!en) {
+        if (!wasEnabled) {
             animator.StartPlayback ();
             animator.enabled = false;
         }
@@ -292,7 +292,6 @@ public class UIController : MonoBehaviour
         while (!SceneManager.GetSceneByBuildIndex (1).isLoaded) {
             yield return null;
         }
-        GameObject my = GameManager.GameController.Druid;
         SearchObjectScript[] SaveDeadPlants = GameManager.GameController.DeadPlants;
         SearchObjectScript[] SaveAltarWithRunes = GameManager.GameController.AltarWithRunes;
         SearchObjectScript[] SaveApples = GameManager.GameController.Apples;
@@ -317,7 +316,7 @@ public class UIController : MonoBehaviour
         PillarScript[] SavePuzzlePillars = GameManager.GameController.PuzzlePillars;
         PuzzleFlowerScript[] SavePuzzleFlowers = GameManager.GameController.PuzzleFlowers;
         AnimalQuestScript[] SaveAnimals = GameManager.GameController.Animals;
-        my.transform.position = new Vector3(SaveLoadScript.Nodes.DruidPosX, 0.0f, SaveLoadScript.Nodes.DruidPosZ);
+        GameManager.GameController.Druid.transform.position = new Vector3(SaveLoadScript.Nodes.DruidPosX, 0.0f, SaveLoadScript.Nodes.DruidPosZ);
         for (int i = 0; i < SaveLoadScript.Nodes.Skills.Length; i++) {
             if (SaveLoadScript.Nodes.Skills[i]) {
                 GetInterface().SetSkill(i, false);
