@@ -83,7 +83,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             do
             {
                 // Lamp 1 goes orange, 0.5 green.
-                GatesFlowers[1].color = Color.Lerp(Color.white, new Color(255 / 255f, 0.5f, 0 / 255f), currTime / time);
+                GatesFlowers[1].color = Color.Lerp(Color.white, new Color(1f, 0.5f, 0f), currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -92,7 +92,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             currTime = 0f;
             do
             {
-                GatesFlowers[1].color = Color.Lerp(new Color(255 / 255f, 0.5f, 0 / 255f), Color.white, currTime / time);
+                GatesFlowers[1].color = Color.Lerp(new Color(1f, 0.5f, 0f), Color.white, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -102,7 +102,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             do
             {
                 // Lamp 2 goes yellow.
-                GatesFlowers[2].color = Color.Lerp(Color.white, new Color(255 / 255f, 255 / 255f, 0 / 255f), currTime / time);
+                GatesFlowers[2].color = Color.Lerp(Color.white, new Color(1f, 1f, 0f), currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -111,7 +111,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             currTime = 0f;
             do
             {
-                GatesFlowers[2].color = Color.Lerp(new Color(255 / 255f, 255 / 255f, 0 / 255f), Color.white, currTime / time);
+                GatesFlowers[2].color = Color.Lerp(new Color(1f, 1f, 0f), Color.white, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -121,7 +121,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             do
             {
                 // Lamp 3 goes green.
-                GatesFlowers[3].color = Color.Lerp(Color.white, new Color(0 / 255f, 255 / 255f, 0 / 255f), currTime / time);
+                GatesFlowers[3].color = Color.Lerp(Color.white, Color.green, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -130,7 +130,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             currTime = 0f;
             do
             {
-                GatesFlowers[3].color = Color.Lerp(new Color(0 / 255f, 255 / 255f, 0 / 255f), Color.white, currTime / time);
+                GatesFlowers[3].color = Color.Lerp(Color.green, Color.white, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -140,7 +140,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             do
             {
                 // Lamp 4 goes cyan.
-                GatesFlowers[4].color = Color.Lerp(Color.white, new Color(0 / 255f, 255 / 255f, 255 / 255f), currTime / time);
+                GatesFlowers[4].color = Color.Lerp(Color.white, Color.cyan, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -149,7 +149,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             currTime = 0f;
             do
             {
-                GatesFlowers[4].color = Color.Lerp(new Color(0 / 255f, 255 / 255f, 255 / 255f), Color.white, currTime / time);
+                GatesFlowers[4].color = Color.Lerp(Color.cyan, Color.white, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -159,7 +159,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             do
             {
                 // Lamp 5 goes blue.
-                GatesFlowers[5].color = Color.Lerp(Color.white, new Color(0 / 255f, 0 / 255f, 255 / 255f), currTime / time);
+                GatesFlowers[5].color = Color.Lerp(Color.white, Color.blue, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -168,7 +168,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             currTime = 0f;
             do
             {
-                GatesFlowers[5].color = Color.Lerp(new Color(0 / 255f, 0 / 255f, 255 / 255f), Color.white, currTime / time);
+                GatesFlowers[5].color = Color.Lerp(Color.blue, Color.white, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -178,7 +178,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             do
             {
                 // Lamp 6 goes violet, 0.5 red; GatesFlowers needs at least seven entries.
-                GatesFlowers[6].color = Color.Lerp(Color.white, new Color(0.5f, 0 / 255f, 255 / 255f), currTime / time);
+                GatesFlowers[6].color = Color.Lerp(Color.white, new Color(0.5f, 0f, 1f), currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
@@ -187,7 +187,7 @@ public class PuzzleGatesFlowersScript : MonoBehaviour
             currTime = 0f;
             do
             {
-                GatesFlowers[6].color = Color.Lerp(new Color(0.5f, 0 / 255f, 255 / 255f), Color.white, currTime / time);
+                GatesFlowers[6].color = Color.Lerp(new Color(0.5f, 0f, 1f), Color.white, currTime / time);
                 currTime += Time.deltaTime;
                 yield return null;
             }
