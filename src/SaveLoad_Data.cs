@@ -11,20 +11,18 @@ using UnityEngine;
 public class SaveLoad_Data
 {
     BinaryFormatter bformatter = new BinaryFormatter();
+    private int Version;
 
     /// <summary>
     /// Save the object into the file to the specific filepath.
     /// The version named will adopt the current namespace program that
     /// it was build at. In this case, <see cref="NodesV1"/> would
     /// contains all version 1 protocol save.
-    /// </summary>
-    /// <param name="data"> The data that we want to save </param>
-    /// <param name="filepath"> The path that the file go save under. </param>
-    private int Version;
-    /// <summary>
     /// File layout is a 4-byte version followed by the BinaryFormatter payload. For example, a
     /// 100-byte payload gives a 104-byte file whose first 4 bytes hold 1.
     /// </summary>
+    /// <param name="data"> The data that we want to save </param>
+    /// <param name="filepath"> The path that the file go save under. </param>
     public void Save(object data, string filepath)
     {
         BinaryFormatter bf = new BinaryFormatter();
