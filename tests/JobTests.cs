@@ -4,11 +4,11 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-/// <summary>One test a job of shared/JOBS.md, played through the example's scenes and commands.</summary>
+/// <summary>One test a job the game offers, played through the example's scenes and commands.</summary>
 public class JobTests
 {
     [Fact]
-    public void Job01_MainMenuAtStart()
+    public void MainMenuAtStart()
     {
         using (var p = new Play())
         {
@@ -25,7 +25,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_NewGame()
+    public void NewGame()
     {
         using var p = new Play();
         p.Do("click MainMenu NewGame false", "wait 1");
@@ -43,7 +43,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_Walk()
+    public void Walk()
     {
         using var p = new Play().NewGame();
         p.Do("hold Vertical -1", "wait 1", "hold Vertical 0");
@@ -54,7 +54,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_MeetThings()
+    public void MeetThings()
     {
         using var p = new Play().NewGame();
         p.Do("goto Apples0");
@@ -72,7 +72,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_PickUp()
+    public void PickUp()
     {
         using var p = new Play().NewGame();
         p.Use("Berries0").Use("Apples0").Use("Apples1").Use("Mushrooms0").Use("Woods0").Use("MagicMushrooms0", 0.5);
@@ -91,7 +91,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_LightAFireplace()
+    public void LightAFireplace()
     {
         using var p = new Play().NewGame();
         p.Use("Woods0").Use("Woods1").Use("Fireplace0");
@@ -105,7 +105,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_RunesFromAltars()
+    public void RunesFromAltars()
     {
         using var p = new Play().NewGame();
         p.Do("wait 11");
@@ -122,7 +122,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_ChooseTheSkill()
+    public void ChooseTheSkill()
     {
         using var p = new Play(s => s.Skills[1] = s.Skills[2] = s.Skills[5] = true).Continue();
         p.Do("press Alpha2");
@@ -143,7 +143,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_CastOnTheWorld()
+    public void CastOnTheWorld()
     {
         using var p = new Play(s => s.Skills[1] = s.Skills[2] = s.Skills[3] = s.Skills[4] = true).Continue();
         p.Use("DeadPlants0").Use("Flowers0").Use("PuzzleFlowers0").Use("PuzzleElements1");
@@ -168,7 +168,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_AnimalShapes()
+    public void AnimalShapes()
     {
         using var p = new Play(s => { for (int i = 0; i < 10; i++) s.Skills[i] = true; }).Continue();
         p.Do("press Alpha5");
@@ -198,7 +198,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_AnimalQuests()
+    public void AnimalQuests()
     {
         using var p = new Play().NewGame();
         p.Use("Animals6", 0.5);
@@ -219,7 +219,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_OwlsAndTheMaster()
+    public void OwlsAndTheMaster()
     {
         using var p = new Play(s => { }).Continue();
         p.Do("goto Animals10", "wait 0.5");
@@ -241,7 +241,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_Puzzles()
+    public void Puzzles()
     {
         using var p = new Play(s => s.Skills[1] = s.Skills[2] = s.Skills[3] = s.Skills[4] = s.Skills[5] = true).Continue();
         p.Do("press Alpha5");
@@ -265,7 +265,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_TrainingHints()
+    public void TrainingHints()
     {
         using var p = new Play().NewGame();
         p.Do("wait 3");
@@ -289,7 +289,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_PauseMenu()
+    public void PauseMenu()
     {
         using var p = new Play().NewGame();
         p.Do("press Cancel");
@@ -309,7 +309,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_Map()
+    public void Map()
     {
         using var p = new Play(s => { s.DeadPlants[0] = true; s.Pits[1] = 1; }).Continue();
         p.Do("goto Apples0", "press Map");
@@ -327,7 +327,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_Settings()
+    public void Settings()
     {
         using var p = new Play().NewGame();
         p.Do("click Interface ButtonMenu", "click Menu Settings", "slide MusicSlider 20", "slide SoundSlider 80");
@@ -345,7 +345,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_Credits()
+    public void Credits()
     {
         using var p = new Play();
         p.Do("click MainMenu Credits", "wait 2");
@@ -357,7 +357,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19_Continue()
+    public void Continue()
     {
         using var p = new Play(s =>
         {
@@ -393,7 +393,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job20_Language()
+    public void Language()
     {
         using var p = new Play();
         p.Do("click MainMenu Settings", "click MainMenu SetLanguage ru_RU");
@@ -413,7 +413,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job21_DemoEnd()
+    public void DemoEnd()
     {
         using var p = new Play().NewGame();
         p.Do("click Canvas SetDemo");
@@ -428,7 +428,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job22_LinksAndExit()
+    public void LinksAndExit()
     {
         using var p = new Play();
         p.Do("click MainMenu ButtonVk", "click MainMenu ButtonFacebook", "click MainMenu ButtonTwitter", "click MainMenu ButtonSteam", "click MainMenu ButtonOurNewGame");
@@ -439,7 +439,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job23_Ads()
+    public void Ads()
     {
         using var p = new Play(s => { }).Continue();
         Assert.Contains("SDK: interstitial ad", p.Log);
@@ -450,7 +450,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job24_Creatures()
+    public void Creatures()
     {
         using var p = new Play().NewGame();
         p.Do("goto Mountain0");
